@@ -148,13 +148,13 @@ public static class Player
         // The level list's buttons are summed up below; a panel in the middle of a tween shows its scale.
         List<Transform> ui = shown.Where(t => Path(t).StartsWith("Canvas/") && t.GetComponent<LeveBtn>() == null && t.parent.GetComponent<LeveBtn>() == null).ToList();
         Console.WriteLine("panels: " + string.Join(", ", ui.Where(t => t.GetComponent<Button>() == null && t.GetComponent<Text>() == null)
-            .Select(t => Path(t).Substring(7) + Scale(t))));
+            .Select(t => UiPath(t) + Scale(t))));
         List<LeveBtn> leves = shown.Select(t => t.GetComponent<LeveBtn>()).Where(b => b != null).ToList();
         foreach (Transform t in ui.Where(t => t.GetComponent<Text>() != null))
         {
-            Console.WriteLine("text " + Path(t).Substring(7) + ": " + t.GetComponent<Text>().text);
+            Console.WriteLine("text " + UiPath(t) + ": " + t.GetComponent<Text>().text);
         }
-        Console.WriteLine("buttons: " + string.Join(", ", ui.Where(t => t.GetComponent<Button>() != null).Select(t => Path(t).Substring(7))));
+        Console.WriteLine("buttons: " + string.Join(", ", ui.Where(t => t.GetComponent<Button>() != null).Select(UiPath)));
         if (leves.Count > 0)
         {
             ILookup<bool, int> open = leves.ToLookup(b => b.GetComponent<Button>().interactable, b => b.nLeve);
@@ -214,6 +214,14 @@ public static class Player
     {
         string scale = t.localScale.x.ToString("0.##", CultureInfo.InvariantCulture);
         return scale == "1" ? "" : " (scale " + scale + ")";
+    }
+
+    /// <summary>
+    /// The path under the Canvas.
+    /// </summary>
+    private static string UiPath(Transform t)
+    {
+        return Path(t).Substring("Canvas/".Length);
     }
 
     private static string Path(Transform t)

@@ -192,14 +192,7 @@ namespace UnityEngine
         public void SetParent(Transform nParent)
         {
             Vector3 world = position;
-            if (parentTry == null)
-            {
-                UnityHost.roots.Remove(this);
-            }
-            else
-            {
-                parentTry.children.Remove(this);
-            }
+            (parentTry == null ? UnityHost.roots : parentTry.children).Remove(this);
             parentTry = nParent;
             (nParent == null ? UnityHost.roots : nParent.children).Add(this);
             position = world;
