@@ -71,7 +71,7 @@ public class CreateCube : MonoBehaviour
                     CubeData nCubeData = nCube.GetComponent<CubeData>();
 
                     // Names run 1..countX*countY*countZ in creation order (x fastest, then y, then
-                    // z); GameRandom relies on this to pick a cube by name.
+                    // z).
                     nCube.name = allCount + "";
 
                     nCubeData.x = x;
@@ -104,10 +104,10 @@ public class CreateCube : MonoBehaviour
 
         // 先选取 X * Z 层里面随机选择一个点出来
 
-        int randomPoint = UnityEngine.Random.Range(1,countX*countZ + 1);
+        int randomPoint = UnityEngine.Random.Range(0,countX*countZ);
 
         //找到一个随机值
-        Transform oneTry = otherCube.transform.Find(randomPoint + "");
+        Transform oneTry = cubeArray[randomPoint / countX][0][randomPoint % countX].transform;
 
 
         //1表示X--，2表示X++，3表示Y++，4表示Y--，5表示Z++，6表示Z--

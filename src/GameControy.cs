@@ -166,7 +166,7 @@ public class GameControy : MonoBehaviour
 
         int z = nData.z + aVlue;
 
-        if (!cubeArray.ContainsKey(z))
+        if (!cubeArray.ContainsKey(z) || !cubeArray[z].ContainsKey(nData.y) || !cubeArray[z][nData.y].ContainsKey(nData.x))
         {
             Debug.LogError("没有这个目标");
             return;
@@ -519,7 +519,7 @@ public class GameControy : MonoBehaviour
 
         int zP =nData.z + z;
 
-        if (!cubeArray.ContainsKey(zP))
+        if (!cubeArray.ContainsKey(zP) || !cubeArray[zP].ContainsKey(nData.y) || !cubeArray[zP][nData.y].ContainsKey(nData.x))
         {
             return false;
         }

@@ -46,7 +46,7 @@ public class LeveUIControl : MonoBehaviour
 
         //最小单位为
         int minHeight = 120;
-        int nHeight = Mathf.CeilToInt(GameData.maxLeve / nV);
+        int nHeight = Mathf.CeilToInt(GameData.maxLeve / (float)nV);
 
         Vector2 myVv2= transform.GetComponent<RectTransform>().sizeDelta;
         int nCount = minHeight * nHeight;

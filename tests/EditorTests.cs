@@ -64,6 +64,7 @@ public class EditorTests : Play
         Transform[] walk = Enumerable.Range(0, 216).Select(cubes.GetChild).Where(c => c.gameObject.activeSelf).ToArray();
         Assert.Equal(216, cubes.childCount);
         Assert.InRange(walk.Length, 2, 11);
+        Assert.Equal(0, walk.Min(c => c.GetComponent<CubeData>().y));
         Vector3 marker = Find("Game/SelfCube").position;
         Assert.Contains(walk, c => Vector3.Distance(c.position + new Vector3(0, 1, 0), marker) < 0.01f);
     }

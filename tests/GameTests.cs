@@ -28,6 +28,17 @@ public class GameTests : Play
         Assert.Equal(1 + GameData.maxLeve, Find("Canvas/StarPanel/LeveList").childCount);
         Assert.Contains("LeveList/4 is locked", output);
         Assert.Equal("关卡 : 3", TextOf("Canvas/GamePanel/LeveTxt"));
+
+        GameData.maxLeve = 12;
+        try
+        {
+            Run("scene game");
+            Assert.Equal(3 * 120, Find("Canvas/StarPanel/LeveList").GetComponent<RectTransform>().sizeDelta.y);
+        }
+        finally
+        {
+            GameData.maxLeve = 130;
+        }
     }
 
     [Fact]
@@ -176,6 +187,9 @@ public class GameTests : Play
         Assert.False(game.CubeExistenceX(-1));
 
         Assert.Contains("没有找到目标!", Capture(() => game.SetZ(1)));
+        game.cubeArray[3][0].Remove(4);
+        Assert.False(game.CubeExistenceZ(1));
+        Assert.Contains("没有这个目标", Capture(() => game.SetZ(1)));
         Assert.Contains("没有这个目标", Capture(() => game.SetX(2)));
         At(4 * 1.03f, 1, 2 * 1.03f, Find("Game/Game/MoveTargetCube").position);
     }
