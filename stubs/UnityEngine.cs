@@ -192,11 +192,16 @@ namespace UnityEngine
         public void SetParent(Transform nParent)
         {
             Vector3 world = position;
-            (parentTry == null ? UnityHost.roots : parentTry.children).Remove(this);
+            siblings.Remove(this);
             parentTry = nParent;
-            (nParent == null ? UnityHost.roots : nParent.children).Add(this);
+            siblings.Add(this);
             position = world;
         }
+
+        /// <summary>
+        /// The list that holds this transform: its parent's children, or the scene roots.
+        /// </summary>
+        internal List<Transform> siblings { get { return parentTry == null ? UnityHost.roots : parentTry.children; } }
     }
 
     public class RectTransform : Transform

@@ -102,7 +102,7 @@ namespace UnityEngine
             DG.Tweening.Tweener.UpdateAll(deltaTime);
             foreach (GameObject go in destroyQueue.OfType<GameObject>().ToArray())
             {
-                (go.transform.parent == null ? roots : go.transform.parent.children).Remove(go.transform);
+                go.transform.siblings.Remove(go.transform);
                 Discard(go.transform);
             }
             destroyQueue.Clear();
