@@ -47,8 +47,6 @@ public class CreateCube : MonoBehaviour
     void Start()
     {
         this.cubeArray.Clear();
-        int sumNumber = this.countX * countY * countZ;
-
         int allCount = 0;
 
         for (int z = 0; z < this.countZ; z++)
@@ -128,10 +126,9 @@ public class CreateCube : MonoBehaviour
             //获取数据
             CubeData oneData = oneTry.GetComponent<CubeData>();
 
-            List<int> nCXZRandArray = new List<int>();
             // A copy, so removing directions at a face does not shrink the shared list for later
             // steps.
-            nCXZRandArray = new List<int>(XZRandArray);
+            List<int> nCXZRandArray = new List<int>(XZRandArray);
 
             //如果不满足，则根据X，Y，Z
             if(oneData.x == 0)
@@ -189,8 +186,6 @@ public class CreateCube : MonoBehaviour
             // here because 2 and 3 cannot both be removed with 1 and 6 except on a one-wide grid.
             int nRandom = UnityEngine.Random.Range(0, nCXZRandArray.Count);
 
-            Transform nextTry = oneTry;
-
             int newX = oneData.x;
             int newY = oneData.y;
             int newZ = oneData.z;
@@ -228,7 +223,7 @@ public class CreateCube : MonoBehaviour
             Debug.Log("~~~~~AA");
 
             // cubeArray is indexed [z][y][x], matching the build loop order.
-            nextTry = cubeArray[newZ][newY][newX].transform;
+            Transform nextTry = cubeArray[newZ][newY][newX].transform;
 
             if(!IsHaveCube(nextTry))
             {
@@ -261,7 +256,7 @@ public class CreateCube : MonoBehaviour
         {
             GameObject nCube = otherCube.transform.GetChild(i).gameObject;
 
-            otherCube.transform.GetChild(i).gameObject.SetActive(false);
+            nCube.SetActive(false);
         }
 
         //显示触碰到正方体

@@ -49,8 +49,6 @@ public class CreateCube_SD : MonoBehaviour
     void Start()
     {
         this.cubeArray.Clear();
-        int sumNumber = this.countX * countY * countZ;
-
         int allCount = 0;
         List<Transform> oneTry = new List<Transform>();
 

@@ -151,7 +151,7 @@ public class GameControy : MonoBehaviour
             Debug.LogError("没有这个目标");
             return;
         }
-        Transform target = cubeArray[nData.z][nData.y][x].transform;
+        Transform target = cubeArray[nData.z][nData.y][x];
         Transform targetTry= JudY(target.GetComponent<CubeData>());
         MoveCube(targetTry);
     }
@@ -171,7 +171,7 @@ public class GameControy : MonoBehaviour
             Debug.LogError("没有这个目标");
             return;
         }
-        Transform target = cubeArray[z][nData.y][nData.x].transform;
+        Transform target = cubeArray[z][nData.y][nData.x];
         Transform targetTry = JudY(target.GetComponent<CubeData>());
         MoveCube(targetTry);
     }
@@ -194,11 +194,10 @@ public class GameControy : MonoBehaviour
           
         dicObj = targetTry;
         CubeData nData = dicObj.GetComponent<CubeData>();
-        float y = nData.x;
 
         Vector3 groupEuler = gameParent.localEulerAngles;
         gameParent.localEulerAngles = new Vector3(0, 0, 0);
-        MoveTargetCube.position = new Vector3(y + GameData.offset * y, nData.y + 1 + GameData.offset * nData.y, nData.z + GameData.offset * nData.z);
+        MoveTargetCube.position = new Vector3(nData.x + GameData.offset * nData.x, nData.y + 1 + GameData.offset * nData.y, nData.z + GameData.offset * nData.z);
         SelfCubeControl.nInstace.MoveTarget(MoveTargetCube,angle);
 
         gameParent.localEulerAngles = groupEuler;
@@ -408,7 +407,7 @@ public class GameControy : MonoBehaviour
                 CubeData nData1 = targetTryu.GetComponent<CubeData>();
                 if (nData1.isRemove)
                 {
-                    targetTryu = null; ;
+                    targetTryu = null;
                 }
 
                 if (cubeArray[nData.z].ContainsKey(targetY + 1))
@@ -497,7 +496,7 @@ public class GameControy : MonoBehaviour
         {
             return false;
         }
-        Transform target = cubeArray[nData.z][nData.y][xP].transform;
+        Transform target = cubeArray[nData.z][nData.y][xP];
 
         bool isMove = JudIsMove(target.GetComponent<CubeData>());
         if (!isMove)
@@ -524,7 +523,7 @@ public class GameControy : MonoBehaviour
             return false;
         }
 
-        Transform target = cubeArray[zP][nData.y][nData.x].transform;
+        Transform target = cubeArray[zP][nData.y][nData.x];
 
         bool isMove = JudIsMove(target.GetComponent<CubeData>());
 

@@ -287,11 +287,10 @@ public class GameUI : MonoBehaviour
             nPanel.transform.localScale = V3;
             Tweener t1 = nPanel.transform.DOScale(minV3, AnimaTime);
             t1.SetEase(Ease.Linear);
-            TweenCallback af= delegate
+            t1.onComplete = delegate
             {
                 nPanel.SetActive(isShow);
             };
-           t1.onComplete= af;
         }
 
      

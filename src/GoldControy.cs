@@ -62,7 +62,7 @@ public class GoldControy : MonoBehaviour
         {
             Tweener t2 = nAnima.transform.DOScale(minV3, AnimaTime);
 
-            Tweener t3 = nAnima.transform.DOMove(goldPanel.position, AnimaTime);
+            nAnima.transform.DOMove(goldPanel.position, AnimaTime);
             t2.onComplete = delegate () {
                 nAnima.gameObject.SetActive(false);
                 UpdateGold();
