@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 public class RotationControy : MonoBehaviour 
 {
     //旋转画面用的
-    public Transform WomanModel;
+    public Transform gameParent;
 
     /// <summary>
     /// Drag rotation only applies between pointer down and up or exit.
@@ -21,7 +21,7 @@ public class RotationControy : MonoBehaviour
 
     private void Awake() {
 
-        WomanModel = GameObject.Find("Game/Game").transform;
+        gameParent = GameObject.Find("Game/Game").transform;
     }
 
 
@@ -78,11 +78,11 @@ public class RotationControy : MonoBehaviour
                 
                 // Horizontal mouse motion turns around Y and vertical motion around X; 10 pixels
                 // at nSpeek 0.1 give 1 degree.
-                float y = this.WomanModel.localEulerAngles.y + (this.upVector.x-nV.x) * nSpeek;
+                float y = this.gameParent.localEulerAngles.y + (this.upVector.x-nV.x) * nSpeek;
 
-                float x = WomanModel.localEulerAngles.x + (this.upVector.y-nV.y) * nSpeek;
+                float x = gameParent.localEulerAngles.x + (this.upVector.y-nV.y) * nSpeek;
                 
-                this.WomanModel.localEulerAngles = new Vector3(x,y, WomanModel.localEulerAngles.z);
+                this.gameParent.localEulerAngles = new Vector3(x,y, gameParent.localEulerAngles.z);
 
                 // Stores the new position so each frame rotates by the delta, not the total drag.
                 this.upVector = nV;
