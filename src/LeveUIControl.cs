@@ -46,13 +46,13 @@ public class LeveUIControl : MonoBehaviour
 
         //最小单位为
         int minHeight = 120;
-        int nHeight = Mathf.CeilToInt(GameData.maxLeve / (float)nV);
+        int nRow = Mathf.CeilToInt(GameData.maxLeve / (float)nV);
 
         Vector2 myVv2= transform.GetComponent<RectTransform>().sizeDelta;
-        int nCount = minHeight * nHeight;
-        transform.GetComponent<RectTransform>().sizeDelta = new Vector2(myVv2.x,nCount);
+        int nHeight = minHeight * nRow;
+        transform.GetComponent<RectTransform>().sizeDelta = new Vector2(myVv2.x,nHeight);
       
-        transform.GetComponent<RectTransform>().localPosition = new Vector2(0, -nCount / 2);
+        transform.GetComponent<RectTransform>().localPosition = new Vector2(0, -nHeight / 2);
     }
 
 }
