@@ -29,6 +29,7 @@ public class GameTests : Play
         Assert.Contains("LeveList/4 is locked", output);
         Assert.Equal("关卡 : 3", TextOf("Canvas/GamePanel/LeveTxt"));
 
+        int maxLeve = GameData.maxLeve;
         GameData.maxLeve = 12;
         try
         {
@@ -37,7 +38,7 @@ public class GameTests : Play
         }
         finally
         {
-            GameData.maxLeve = 130;
+            GameData.maxLeve = maxLeve;
         }
     }
 
